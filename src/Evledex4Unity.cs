@@ -1,0 +1,239 @@
+using UnityEngine;
+
+public class Evledex4Unity
+{
+    private readonly string AdndroidAdPackageName =
+        "com.sdkUnity.UnityApiNov";
+
+    private readonly string UnityPlayerName =
+        "com.unity3d.player.UnityPlayer";
+    private readonly string AndroidPayClassName =
+        "pay.unity.UnityPayNov";
+
+    private bool isShowVideoIcon = false;
+    
+    private static Evledex4Unity mInstance;
+
+    private AndroidJavaClass mAndroidAdClass;
+
+    private AndroidJavaClass mAndroidPayClass;
+
+    private  AndroidJavaObject mActivity;
+
+    //unity 调用android side
+    //android side 反馈Unity side
+    //unity 的 消息接收 AdVedioCallBack.cs 和 AdPayCallback.cs
+
+
+    public string curIconName = string.Empty;
+
+    public bool isTrible = false;
+
+   
+
+    public string[] skuArr = new string[] {
+        "ft_zas_g_6",
+        "ft_zas_g_2",
+        "ft_zas_g_3",
+        "ft_zas_g_4",
+        "ft_zas_g_5",
+        "ft_zas_c_1",
+        "ft_zas_c_2",
+        "ft_zas_c_3",
+        "ft_zas_c_4",
+        "ft_zas_c_5"
+    };
+
+
+    public static Evledex4Unity Instance
+    {
+        get
+        {
+            if (mInstance == null)
+            {
+                mInstance = new Evledex4Unity();
+                mInstance.Init();
+            }
+            return mInstance;
+        }
+    }
+
+    //初始化Android环境
+    private void Init()
+    {
+        if (null == mAndroidAdClass)
+            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+
+        if (null == mAndroidPayClass)
+            mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
+
+        if (null == mActivity)
+        {
+            using (AndroidJavaClass up = new AndroidJavaClass(UnityPlayerName))
+            {
+                mActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
+            }
+        }
+       
+        //调用java 方法 java 方法全都是 static
+        if (mAndroidAdClass != null && mActivity != null)
+            mAndroidAdClass.CallStatic("init", mActivity);
+        
+        if (mAndroidPayClass != null && mActivity != null)
+            mAndroidPayClass.CallStatic("onCreate", mActivity);
+
+        //adVedioCallBack
+        GameObject mABObject = new GameObject();
+        mABObject.name = "AdVedioCallBack";
+        SetHandleName(mABObject.name);    //这里字符名称取于 GameObject 上挂载的消息接收脚本名
+        mABObject.AddComponent<AdVedioCallBack>();
+
+        //adpayCallBack
+        GameObject mABObject2 = new GameObject();
+        mABObject2.name = "PayCallback";
+        if (mAndroidPayClass != null)
+            mAndroidPayClass.CallStatic("setHandleName", mABObject2.name);
+        mABObject2.AddComponent<AdPayCallback>();
+    }
+
+    //获取广告句柄
+    private void SetHandleName(string name)
+    {
+        mAndroidAdClass.CallStatic("setHandleName", mActivity, name);
+    }
+
+    public void ShowBanner(string position)
+    {
+    }
+
+    public void CloseBanner()
+    {
+        Debug.Log("+++ CloseBanner: ");
+    }
+
+
+
+    public void ShowFullScreenAd(string type)
+    {
+    }
+
+
+    public void ShowVideoAd(string type)
+    {
+        
+    }
+
+    public void MoreGame()
+    {
+        Debug.Log("+++ MoreGame: ");
+    }
+
+    //退出游戏
+    public void ExitGame()
+    {
+        if(mAndroidAdClass != null)
+        {
+            Debug.Log("+++ ExitGame: ");
+            mAndroidAdClass.CallStatic("showExitDialog", mActivity, "Are you sure exit game?");
+        }
+    }
+
+    public void Toast(string msg)
+    {
+        Debug.Log("+++ Show Toast:" + msg);
+        // 新建 dialog
+        mAndroidAdClass.CallStatic("showAlertDialog",msg);
+    }
+
+    public void Pay(string payStr)
+    {
+        for(int i = 0; i < skuArr.Length; i++)
+        {
+            if (skuArr[i].Equals(payStr))
+            {
+                Pay(i, payStr);
+            }
+        }
+    }
+
+    //展开计费
+    public void Pay(int payid)
+    {
+        if (mAndroidPayClass != null)
+        {
+            Debug.Log("+++ pay id: " + payid);
+            mAndroidPayClass.CallStatic("doCharge", payid);
+        }
+    }
+
+    public void Pay(int payid,string payStr)
+    {
+        if (mAndroidPayClass != null)
+        {
+            Debug.Log("+++ pay id: " + payid);
+            Debug.Log("+++ pay Str: " + payStr);
+            mAndroidPayClass.CallStatic("doCharge", new object[] { payid,payStr });
+        }
+    }
+
+    public void ShowVideoIcon(string imgName, string position, int x, int y, int w, int h, bool animation)
+    {
+    }
+
+    public void HiddenVideoIcon()
+    {
+        curIconName = string.Empty;
+        Debug.Log("+++ HiddenVideoIcon()");
+        isShowVideoIcon = false;
+        mAndroidAdClass.CallStatic("hiddenVideoIcon");
+    }
+
+    public void ShowVideoIcon()
+    {
+    }
+
+
+    //触摸坐标，当触发到Icon 区域时调用视频
+    public bool CheckInVideoIconArea()
+    {
+        if (!isShowVideoIcon)
+            return false;
+        if (Input.touchCount > 0)
+        {
+            if (Input.GetTouch(0).phase == TouchPhase.Began)
+            {
+                float _x = Input.GetTouch(0).position.x;
+                float _y = Input.GetTouch(0).position.y;
+
+                bool flag = mAndroidAdClass.CallStatic<bool>("checkVideoIconClick", _x, _y);
+                Debug.Log("+++ CheckInVideoIconArea : x: " + _x + " y: " + _y + "flag: " + flag);
+                return flag;
+            }
+            else
+                return false;
+            
+        }
+        else
+            return false;
+        
+    }
+    // 有广告
+    public void LevelAd(string levelName)
+    {
+        switch(levelName)
+        {
+            case "Equip":
+                AdVedioCallBack.Instance.ShowDelayFullScreen("31");
+                break;
+            case "weapon":
+                AdVedioCallBack.Instance.ShowDelayFullScreen("32");
+                break;
+            case "shop":
+                AdVedioCallBack.Instance.ShowDelayFullScreen("33");
+                break;
+            default:
+                break;
+        }
+        
+    }
+}
