@@ -104,28 +104,35 @@ public class Evledex4Unity
 
     public void ShowBanner(string position)
     {
+        Debug.Log("+++ ShowBanner: " + position);
+        mAndroidAdClass.CallStatic("showBanner", mActivity, position);
     }
 
     public void CloseBanner()
     {
         Debug.Log("+++ CloseBanner: ");
+        mAndroidAdClass.CallStatic("closeBanner", mActivity);
     }
 
 
 
     public void ShowFullScreenAd(string type)
     {
+        Debug.Log("+++ ShowFullScreenAd: " + type);
+        mAndroidAdClass.CallStatic("showFullScreenAd", mActivity, type);
     }
 
 
     public void ShowVideoAd(string type)
     {
-        
+        Debug.Log("+++ ShowVideoAd: " + type);
+        mAndroidAdClass.CallStatic("showVideoAd", mActivity, type);
     }
 
     public void MoreGame()
     {
         Debug.Log("+++ MoreGame: ");
+        mAndroidAdClass.CallStatic("moreGame", mActivity);
     }
 
     //退出游戏
@@ -178,6 +185,10 @@ public class Evledex4Unity
 
     public void ShowVideoIcon(string imgName, string position, int x, int y, int w, int h, bool animation)
     {
+        curIconName = imgName;
+        Debug.Log("+++ ShowVideoIcon: " + imgName);
+        isShowVideoIcon = true;
+        mAndroidAdClass.CallStatic("showVideoIcon", mActivity, imgName, position, x, y, w, h, animation);
     }
 
     public void HiddenVideoIcon()
@@ -190,6 +201,9 @@ public class Evledex4Unity
 
     public void ShowVideoIcon()
     {
+        Debug.Log("+++ ShowVideoIcon()");
+        isShowVideoIcon = true;
+        mAndroidAdClass.CallStatic("showVideoIcon");
     }
 
 
