@@ -21,7 +21,7 @@ namespace com.sdkUnity
     public class UnityApiNov
     {
         private static string handleName;
-        private static int[] iconRect;
+        private static int[] iconRect = new int[4];
         private static bool iconShown;
 
         public static void init(AndroidJavaObject activity)
