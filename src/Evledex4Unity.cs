@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Evledex4Unity
 {
-    private readonly string AdndroidAdPackageName =
+    private readonly string AndroidAdClassName =
         "com.sdkUnity.UnityApiNov";
 
     private readonly string UnityPlayerName =
@@ -62,7 +62,7 @@ public class Evledex4Unity
     private void Init()
     {
         if (null == mAndroidAdClass)
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
 
         if (null == mAndroidPayClass)
             mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
