@@ -83,17 +83,17 @@ public class Evledex4Unity
             mAndroidPayClass.CallStatic("onCreate", mActivity);
 
         //adVedioCallBack
-        GameObject mABObject = new GameObject();
-        mABObject.name = "AdVedioCallBack";
-        SetHandleName(mABObject.name);    //这里字符名称取于 GameObject 上挂载的消息接收脚本名
-        mABObject.AddComponent<AdVedioCallBack>();
+        GameObject videoCallbackObject = new GameObject();
+        videoCallbackObject.name = "AdVedioCallBack";
+        SetHandleName(videoCallbackObject.name);    //这里字符名称取于 GameObject 上挂载的消息接收脚本名
+        videoCallbackObject.AddComponent<AdVedioCallBack>();
 
         //adpayCallBack
-        GameObject mABObject2 = new GameObject();
-        mABObject2.name = "PayCallback";
+        GameObject payCallbackObject = new GameObject();
+        payCallbackObject.name = "PayCallback";
         if (mAndroidPayClass != null)
-            mAndroidPayClass.CallStatic("setHandleName", mABObject2.name);
-        mABObject2.AddComponent<AdPayCallback>();
+            mAndroidPayClass.CallStatic("setHandleName", payCallbackObject.name);
+        payCallbackObject.AddComponent<AdPayCallback>();
     }
 
     //获取广告句柄
