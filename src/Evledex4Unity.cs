@@ -179,7 +179,7 @@ public class Evledex4Unity
         {
             Debug.Log("+++ pay id: " + payid);
             Debug.Log("+++ pay Str: " + payStr);
-            mAndroidPayClass.CallStatic("doCharge", new object[] { payid,payStr });
+            mAndroidPayClass.CallStatic("doCharge", payid, payStr);
         }
     }
 
