@@ -1,4 +1,4 @@
-// The start: plays the engine's part (frames, a tap) and walks the jobs as a game script would.
+// The start: plays the engine's part (frames, a tap) and calls the bridge as a game script would.
 using System.Threading;
 using UnityEngine;
 
